@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class DialogueChoiceView : MonoBehaviour 
+{
+	[SerializeField]
+	Button choice;
+
+	int choiceIndex;
+	System.Action<int> OnChoiceSelected;
+
+	void Initialise(int choiceIndex)
+	{
+		this.choiceIndex = choiceIndex;
+		choice.onClick.AddListener(ChoiceClickHandler);
+	}
+
+	/// <summary>
+	/// Reports the index set in Initialise, and does nothing when no handler is attached.
+	/// </summary>
+	public void ChoiceClickHandler()
+	{
+		if(OnChoiceSelected != null)
+			OnChoiceSelected(choiceIndex);
+	}
+}

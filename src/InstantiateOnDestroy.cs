@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class InstantiateOnDestroy : MonoBehaviour
+{
+    [SerializeField] private List<GameObject> instantiateOnDestroy;
+
+    /// <summary>
+    /// Spawns each listed prefab at this object's position with no rotation. OnDestroy also runs
+    /// when the scene unloads.
+    /// </summary>
+    void OnDestroy()
+    {
+        foreach (var gameObject in instantiateOnDestroy)
+        {
+            Instantiate(gameObject, transform.position, Quaternion.identity);
+        }
+    }
+}
