@@ -16,9 +16,9 @@ public class Animate : MonoBehaviour
 		startPosition = this.transform.position;
 	}
 
-	public void Shake(float shakeLength, float magnitude, float speed, System.Action OnComplete)
+	public void Shake(float milliseconds, float shakeAmount, float speed, System.Action OnComplete)
 	{
-		StartCoroutine(DoShake(shakeLength, magnitude, speed, OnComplete));
+		StartCoroutine(DoShake(milliseconds, shakeAmount, speed, OnComplete));
 	}
 
 	public void MoveFromTo(Vector3 beginPosition, Vector3 position, float speed, System.Action OnComplete)
@@ -26,9 +26,9 @@ public class Animate : MonoBehaviour
 		StartCoroutine(DoMoveFromTo(beginPosition, position, speed, OnComplete));
 	}
 
-	public void MoveTo(Transform position, float speed, System.Action OnComplete)
+	public void MoveTo(Transform target, float speed, System.Action OnComplete)
 	{
-		StartCoroutine(DoMove(position.transform.position, speed, OnComplete));
+		StartCoroutine(DoMove(target.transform.position, speed, OnComplete));
 	}
 
 	public void MoveTo(Vector3 worldPosition, float speed, System.Action OnComplete)
@@ -41,9 +41,9 @@ public class Animate : MonoBehaviour
 		StartCoroutine(WaitForRoutine(amount, OnComplete));
 	}
 
-	public void MoveToAndBack(Transform other, float speed, float distance, System.Action OnHalfwayComplete, System.Action OnComplete)
+	public void MoveToAndBack(Transform other, float speed, float distance, System.Action OnIntermediate, System.Action OnComplete)
 	{
-		StartCoroutine(DoGoTowardsAndBack(other, speed, distance, OnHalfwayComplete, OnComplete));
+		StartCoroutine(DoGoTowardsAndBack(other, speed, distance, OnIntermediate, OnComplete));
 	}
 	/// <summary>
 	/// Counts real frame time down. An amount of zero or less calls OnComplete in the same frame,

@@ -88,6 +88,8 @@ public class CombatController : MonoBehaviour
         {
             OnCombatEnd();
         }
+        leftCombatant.Finish();
+        rightCombatant.Finish();
         this.playerCombatControls.cardListView.gameObject.SetActive(true);
         this.playerCombatControls.abilityListView.gameObject.SetActive(true);
         this.combatGO.SetActive(false);
@@ -195,10 +197,10 @@ public class CombatController : MonoBehaviour
 
     private void HandleCombatantSwap(int index)
     {
-        // Picking the minion already in play does nothing and keeps the turn.
+        // Picking the minion already in play keeps the turn: the same side acts again.
         if (this.currentCombatant.GetCurrentMinionIndex() == index)
         {
-            // No need to do anything to this current player
+            this.currentCombatant.DoTurn();
             return;
 
         }

@@ -7,9 +7,9 @@ public class DialogueChoiceView : MonoBehaviour
 	Button choice;
 
 	int choiceIndex;
-	System.Action<int> OnChoiceSelected;
+	public System.Action<int> OnChoiceSelected;
 
-	void Initialise(int choiceIndex)
+	public void Initialise(int choiceIndex)
 	{
 		this.choiceIndex = choiceIndex;
 		choice.onClick.AddListener(ChoiceClickHandler);

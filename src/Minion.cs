@@ -72,9 +72,8 @@ public class Minion : MonoBehaviour
     public void Damage(int damage)
     {
 
-        // Defence is subtracted again here and the absolute value taken, so every hit costs at
-        // least 1.
-        this.data.health -= Mathf.Max(1, Mathf.Abs(damage - this.data.defense));
+        // Defence is subtracted again here, and every hit costs at least 1.
+        this.data.health -= Mathf.Max(1, damage - this.data.defense);
         if (this.data.abilities.Count == 0)
         {
             StartCoroutine(Shake());

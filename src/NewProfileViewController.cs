@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -16,8 +17,8 @@ public class NewProfileViewController : BaseViewController
     {
         var profiles = ProfileLoader.LoadProfiles();
         Profile profile = new Profile();
-        // Ids are count plus one, e.g. three saved profiles give id 4.
-        profile.id = profiles.Count + 1;
+        // One more than the highest saved id, so no saved profile's file is overwritten; 1 when none.
+        profile.id = profiles.Select(p => p.id).DefaultIfEmpty(0).Max() + 1;
         profile.name = nameInputField.text;
         profile.playTime = 0;
         profiles.Add(profile);

@@ -132,12 +132,12 @@ public class PlayerCombatant : ICombatant
     private void OnMinionSwapped(int minionSwapIndex, UIMinionCardView arg2)
     {
         this.controls.SetInteractable(false);
+        // Listeners are cleared before the event is raised, so a turn given back keeps its own.
+        this.controls.UnlistenAll();
         if (this.OnSwap != null)
         {
             this.OnSwap(minionSwapIndex);
         }
-
-        this.controls.UnlistenAll();
     }
 
     /// <summary>
