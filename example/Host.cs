@@ -54,7 +54,7 @@ public class Host
                 default: return "unknown command: " + line + "\n";
             }
         }
-        catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+        catch (Exception e)
         {
             return e.Message + "\n";
         }

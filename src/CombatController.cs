@@ -79,7 +79,8 @@ public class CombatController : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores the pick lists, hides the arena and locks the cursor again for exploration.
+    /// Lets both sides finish (rewards), restores the pick lists, hides the arena and locks the
+    /// cursor again for exploration.
     /// </summary>
     private void EndCombat()
     {

@@ -225,9 +225,3 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 }
-
-namespace Boo.Lang
-{
-    /// <summary>Stand-in for Boo.Lang's list (the package is not served): a plain generic list.</summary>
-    public class List<T> : System.Collections.Generic.List<T> { }
-}

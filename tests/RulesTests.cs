@@ -121,6 +121,22 @@ public class RulesTests
     }
 
     [Fact]
+    public void TheFirstCaptureLeadsTheTeamAndHealAllRefillsIt()
+    {
+        var trainer = new GameObject("Trainer", typeof(Trainer)).GetComponent<Trainer>();
+        Assert.Null(trainer.MainMinion);
+        var wild = Data("Emberkit");
+        trainer.CaptureMinion(wild);
+        trainer.CaptureMinion(Data("Pebblet"));
+        Assert.Equal("Emberkit", trainer.MainMinion.minionName);
+        Assert.NotSame(wild, trainer.MainMinion);
+        trainer.HealAll();
+        Assert.All(trainer.Minions, m => Assert.Equal(40, m.health));
+        trainer.RemoveAllMinions();
+        Assert.Empty(trainer.Minions);
+    }
+
+    [Fact]
     public void StoryFlagsDefaultSetAndOverwrite()
     {
         var story = new StoryData();
