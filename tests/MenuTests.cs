@@ -36,13 +36,19 @@ public class MenuTests
         Assert.Equal("", JsonUtility.FromJson<Profile>(File.ReadAllText(Path.Combine(game.Folder, "Profiles", "2"))).name);
     }
 
-    [Fact]
-    public void DeleteRemovesThatProfileOnly()
+    static Game TwoProfilesThenDeleteAsh()
     {
-        using var game = new Game();
+        var game = new Game();
         game.NewProfile("Ash");
         game.NewProfile("Misty");
         game.Run("click Delete " + game.Row("Ash"));
+        return game;
+    }
+
+    [Fact]
+    public void DeleteRemovesThatProfileOnly()
+    {
+        using var game = TwoProfilesThenDeleteAsh();
         Assert.Equal(0, game.Row("Ash"));
         Assert.Equal(1, game.Row("Misty"));
         Assert.Equal(new[] { "2" }, Directory.GetFiles(Path.Combine(game.Folder, "Profiles")).Select(Path.GetFileName));
@@ -51,10 +57,7 @@ public class MenuTests
     [Fact]
     public void NewProfileAfterADeleteOverwritesNoOther()
     {
-        using var game = new Game();
-        game.NewProfile("Ash");
-        game.NewProfile("Misty");
-        game.Run("click Delete " + game.Row("Ash"));
+        using var game = TwoProfilesThenDeleteAsh();
         game.NewProfile("Brock");
         Assert.True(game.Row("Misty") > 0 && game.Row("Brock") > 0);
         Assert.Equal(new[] { "2", "3" }, Directory.GetFiles(Path.Combine(game.Folder, "Profiles")).Select(Path.GetFileName).OrderBy(f => f));
