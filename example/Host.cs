@@ -78,10 +78,12 @@ public class Host
         }
     }
 
+    static IEnumerable<GameObject> Named(string name) => Shown().Select(s => s.gameObject).Where(o => o.name == name);
+
     /// <summary>The Nth shown object of that name.</summary>
     public GameObject Find(string name, int n = 1)
     {
-        return Shown().Select(s => s.gameObject).Where(o => o.name == name).ElementAtOrDefault(n - 1)
+        return Named(name).ElementAtOrDefault(n - 1)
             ?? throw new ArgumentException($"nothing shown is named {name} ({n})");
     }
 
@@ -98,8 +100,7 @@ public class Host
 
     void Click(string name, int n)
     {
-        var target = Shown().Select(s => s.gameObject)
-            .Where(o => o.name == name && (o.GetComponent<Button>() != null || o.GetComponent<IPointerClickHandler>() != null))
+        var target = Named(name).Where(o => o.GetComponent<Button>() != null || o.GetComponent<IPointerClickHandler>() != null)
             .ElementAtOrDefault(n - 1) ?? throw new ArgumentException($"nothing shown named {name} ({n}) takes clicks");
         if (target.GetComponent<Button>() == null)
             target.GetComponent<IPointerClickHandler>().OnPointerClick(new PointerEventData());

@@ -41,7 +41,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().FirstOrDefault();
+            return Engine.ActiveComponents().OfType<T>().FirstOrDefault();
         }
 
         public static void DontDestroyOnLoad(Object target)
