@@ -91,6 +91,8 @@ public class CombatController : MonoBehaviour
         }
         leftCombatant.Finish();
         rightCombatant.Finish();
+        leftCombatant.ClearEvents();
+        rightCombatant.ClearEvents();
         this.playerCombatControls.cardListView.gameObject.SetActive(true);
         this.playerCombatControls.abilityListView.gameObject.SetActive(true);
         this.combatGO.SetActive(false);

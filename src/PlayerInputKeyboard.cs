@@ -81,14 +81,14 @@ public class PlayerInputKeyboard : MonoBehaviour
 	}
 
 	/// <summary>
-	/// yRotation keeps growing without wrapping. The camera moves up and down only while the right
+	/// yRotation starts from the transform's yaw each frame. The camera moves up and down only while the right
 	/// mouse button is held, the wheel moves it along its forward axis, and then it looks back at
 	/// the player.
 	/// </summary>
 	void Rotate()
 	{
 		//rotate player x-axis
-		yRotation += (yRotationSpeed * Input.GetAxis("Mouse X"));
+		yRotation = transform.eulerAngles.y + (yRotationSpeed * Input.GetAxis("Mouse X"));
 		transform.eulerAngles = new Vector3(0, yRotation, 0);
 
 		//rotate camera y-axis

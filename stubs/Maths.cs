@@ -51,6 +51,20 @@ namespace UnityEngine
             return Axis(Vector3.up, y) * Axis(new Vector3(1, 0, 0), x) * Axis(Vector3.forward, z);
         }
 
+        /// <summary>Degrees in [0, 360), read back in the order Euler composes them.</summary>
+        public Vector3 eulerAngles
+        {
+            get
+            {
+                float sinX = Mathf.Clamp(2 * (w * x - y * z), -1, 1);
+                return new Vector3(Degrees(Math.Asin(sinX)),
+                    Degrees(Math.Atan2(2 * (x * z + w * y), 1 - 2 * (x * x + y * y))),
+                    Degrees(Math.Atan2(2 * (x * y + w * z), 1 - 2 * (x * x + z * z))));
+            }
+        }
+
+        static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
+
         static Quaternion Axis(Vector3 axis, float degrees)
         {
             float half = degrees * (float)Math.PI / 360f, s = (float)Math.Sin(half);

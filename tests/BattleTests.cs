@@ -111,6 +111,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void AfterABattleEndedOnThePlayersTurnAnInventoryCardPlaysNoTurn()
+    {
+        using var game = Battle(PlayerFirst, AddPebblet);
+        game.Run("click Swap", "click MinionCard(Clone) 2", "wait 4");
+        Random.InitState(RunSucceeds);
+        game.Run("click Run");
+        var health = game.Trainer.Minions.ConvertAll(m => m.health);
+        game.Run("key I", "click MinionCard(Clone) 2", "wait 4");
+        Assert.Equal(health, game.Trainer.Minions.ConvertAll(m => m.health));
+        Assert.DoesNotContain("Arena", game.Show());
+    }
+
+    [Fact]
     public void CaptureTakesAMinionBelowHalfHealthElseTheTurnPasses()
     {
         using var game = Battle();

@@ -22,6 +22,7 @@ public class WorldTests
         game.Restart();
         game.Run("click Select", "wait 0.1");
         Assert.Equal(saved.worldPosition.z, game.Get<Transform>("Player").position.z, 3);
+        Assert.Equal(saved.worldRotation.y, game.Get<Transform>("Player").rotation.y, 3);
     }
 
     [Fact]
