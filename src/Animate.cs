@@ -136,8 +136,8 @@ public class Animate : MonoBehaviour
 	IEnumerator DoMoveFromTo(Vector3 beginPosition, Vector3 position, float speed, System.Action OnComplete)
 	{
 		float timer = 0;
-		// The lerp starts from wherever the object is when the coroutine begins.
-		beginPosition = this.transform.position;
+		// The object jumps to the given start position first.
+		this.transform.position = beginPosition;
 		while (timer < 1)
 		{
 			this.transform.position = Vector3.Lerp(beginPosition, position, timer);

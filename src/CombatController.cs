@@ -209,10 +209,10 @@ public class CombatController : MonoBehaviour
         }
 
         // The player swapped minions! Store their health to serialised data first.
-        this.currentCombatant.GetMinionData(this.leftCombatant.GetCurrentMinionIndex()).health = this.GetCurrentMinion().Data.health;
+        this.currentCombatant.GetMinionData(this.currentCombatant.GetCurrentMinionIndex()).health = this.GetCurrentMinion().Data.health;
         // Swapping uses up the turn once the new minion is set.
         this.currentCombatant.SetCurrentIndex(index);
-        this.GetCurrentMinion().SetFrom(leftCombatant.GetMinionData(leftCombatant.GetCurrentMinionIndex()));
+        this.GetCurrentMinion().SetFrom(currentCombatant.GetMinionData(currentCombatant.GetCurrentMinionIndex()));
         SwapCurrentCombatant();
     }
 

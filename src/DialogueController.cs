@@ -30,12 +30,13 @@ public class DialogueController : MonoBehaviour
 	CursorLockMode previousLockMode;
 
 	/// <summary>
-	/// This runs every frame a dialogue is not advancing, so listeners pile up. RemoveAllListeners
-	/// in ContinueClicked clears them all at once.
+	/// This runs every frame once a dialogue's text is complete, so the old listener is removed
+	/// before it is added again.
 	/// </summary>
 	void ShowContinue()
 	{
 		continueButton.interactable = true;
+		continueButton.onClick.RemoveAllListeners();
 		continueButton.onClick.AddListener(ContinueClicked);
 	}
 
@@ -65,7 +66,8 @@ public class DialogueController : MonoBehaviour
 
 		if(currentDialogue != null)
 		{
-			if(!currentDialogue.MoveNext(Time.deltaTime))
+			// MoveNext is also false during the opening delay, so Continue waits for the whole text.
+			if(!currentDialogue.MoveNext(Time.deltaTime) && currentDialogue.currentText == currentDialogue.text)
 			{
 				ShowContinue();
 			}

@@ -101,9 +101,8 @@ public class Minion : MonoBehaviour
         this.transform.position = startPosition;
 
         Vector3 dir = other.transform.position - startPosition;
-        // Target point is two units along the direction from the origin, not from the start
-        // position.
-        Vector3 gotoPos = dir.normalized * 2f;
+        // Target point is two units from the start position towards the other minion.
+        Vector3 gotoPos = startPosition + dir.normalized * 2f;
 
         while (timer < 1f)
         {

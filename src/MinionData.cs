@@ -48,7 +48,7 @@ public class MinionData
 
 	/// <summary>
 	/// types gets a new object, but abilities, learnedAbilities and evolutionData stay shared by
-	/// reference with the source. isShiny is not copied and starts false.
+	/// reference with the source. isShiny is copied too.
 	/// </summary>
 	public MinionData(MinionData data)
 	{
@@ -72,6 +72,7 @@ public class MinionData
 		this.shinyMaterial = data.shinyMaterial;
 		this.material = data.material;
 		this.mesh = data.mesh;
+		this.isShiny = data.isShiny;
 	}
 
     public void LevelUp()

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Boo.Lang;
+using System.Collections.Generic;
 
-/// <summary>
-/// List here is Boo.Lang's, from the using directive, not System.Collections.Generic.
-/// </summary>
 [System.Serializable]
 public class Profile
 {

@@ -68,8 +68,6 @@ public class SingleRandomEncounter : ICombatant
 
     public List<MinionData> Minions()
     {
-        // Each call appends the minion again, so the list grows by one per call.
-        this.data.Add(this.singleMinion);
         return this.data;
     }
 

@@ -47,6 +47,7 @@ public class Trainer : MonoBehaviour
     public void RemoveAllMinions()
     {
         minions.Clear();
+        mainMinion = null;
     }
 
     public void CaptureMinion(MinionData minionData)

@@ -111,6 +111,21 @@ public class BattleTests
     }
 
     [Fact]
+    public void ARightSideSwapStoresAndLoadsThatSidesOwnMinions()
+    {
+        using var game = new Game().Play();
+        AddPebblet(game);
+        var combat = UnityEngine.Object.FindObjectOfType<CombatController>();
+        var wild = new SingleRandomEncounter(UnityEngine.Object.FindObjectOfType<MinionDataService>().GetMinion(2));
+        Random.InitState(WildFirst);
+        combat.InitialiseCombat(wild, new PlayerCombatant(game.Trainer, combat.PlayerCombatControls, 1));
+        game.Get<Minion>("RightMinion").Data.health = 5;
+        game.Run("click Swap", "click MinionCard(Clone) 1");
+        Assert.Equal((30, 5), (game.Trainer.Minions[0].health, game.Trainer.Minions[1].health));
+        Assert.Contains("AIName \"Voltpup\"", game.Show());
+    }
+
+    [Fact]
     public void AfterABattleEndedOnThePlayersTurnAnInventoryCardPlaysNoTurn()
     {
         using var game = Battle(PlayerFirst, AddPebblet);

@@ -110,11 +110,12 @@ public class RulesTests
     public void ProfilesAreSavedLoadedAndDeleted()
     {
         using var game = new Game();
-        var profile = new Profile { id = 3, name = "Ash", playTime = 12, worldPosition = new Vector3(1, 2, 3), worldRotation = Quaternion.Euler(0, 90, 0) };
+        var profile = new Profile { id = 3, name = "Ash", playTime = 12, worldPosition = new Vector3(1, 2, 3), worldRotation = Quaternion.Euler(0, 90, 0), minionData = new() { Data("Voltpup") } };
         ProfileLoader.SaveProfile(profile);
         var loaded = ProfileLoader.LoadProfiles().Single();
         Assert.Equal((3, "Ash", 12, 3f, "1.0f"), (loaded.id, loaded.name, loaded.playTime, loaded.worldPosition.z, loaded.version));
         Assert.Equal(profile.worldRotation.y, loaded.worldRotation.y);
+        Assert.Equal("Voltpup", loaded.minionData.Single().minionName);
         ProfileLoader.DeleteProfile(profile);
         Assert.Empty(ProfileLoader.LoadProfiles());
         ProfileLoader.DeleteProfile(profile);

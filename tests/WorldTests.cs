@@ -134,7 +134,8 @@ public class WorldTests
     {
         using var game = new Game().Play();
         Assert.DoesNotContain("Dialogue\n", game.Show());
-        game.Run("key Q", "wait 0.4");
+        // Continue clicked before the line shows skips nothing.
+        game.Run("key Q", "wait 0.4", "click Continue");
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.Equal("", game.Get<Text>("DialogueText").text);
         const string line = "Welcome to the world of Elontrias!";
