@@ -36,7 +36,7 @@ public class Ability : MonoBehaviour
     public int CalculateDamage(int damage, Minion target)
     {
         // Damage is floored at 1 before multipliers, so a weak attacker still lands at least 1.
-        damage = Mathf.Max(damage, 1); ;
+        damage = Mathf.Max(damage, 1);
         if (CombatMultipliers.strengthDictionary[this.data.type] == target.Data.types.primary)
         {
             // Primary weakness triples damage: 4 becomes 12.

@@ -15,8 +15,7 @@ public class AbilityDatabase : ScriptableObject, IEnumerable<AbilityData>
         // Stamps the list position as the id, so ids always match their index in the database.
         abilities[id].id = id;
         // Returns a copy so callers cannot edit the stored entry.
-        AbilityData newData = new AbilityData(this.abilities[id]);
-        return newData;
+        return new AbilityData(this.abilities[id]);
     }
 
     public IEnumerator<AbilityData> GetEnumerator()

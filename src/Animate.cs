@@ -73,7 +73,7 @@ public class Animate : MonoBehaviour
 		{
 			// insideUnitCircle is two-dimensional, so the offset only moves x and y and leaves z
 			// alone.
-			Vector3 random = ((Vector3)Random.insideUnitCircle * magnitude);
+			Vector3 random = Random.insideUnitCircle * magnitude;
 			gameObject.transform.position = currentPos + random;
 			timer += Time.deltaTime * speed;
 			yield return null;

@@ -125,7 +125,7 @@ public class CombatController : MonoBehaviour
 
     private bool IsLeft()
     {
-        return currentCombatant == this.leftCombatant ? true : false;
+        return currentCombatant == this.leftCombatant;
     }
 
     private Minion GetCurrentMinion()

@@ -86,7 +86,7 @@ public class Minion : MonoBehaviour
         Vector3 currentPos = this.gameObject.transform.position;
         while (timer < 1f)
         {
-            Vector3 random = (Vector3)(Random.insideUnitCircle * 0.5f);
+            Vector3 random = Random.insideUnitCircle * 0.5f;
             this.gameObject.transform.position = currentPos + random;
             // Half speed, so the shake lasts about two seconds.
             timer += Time.deltaTime * 0.5f;

@@ -19,8 +19,7 @@ public class MinionDatabase : ScriptableObject, IEnumerable<MinionData>
 			return null;
 		}
 		minions[id].id = id;
-		var data = new MinionData(minions[id]);
-		return data;
+		return new MinionData(minions[id]);
 	}
 
 	public IEnumerator<MinionData> GetEnumerator()
