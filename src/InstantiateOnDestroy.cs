@@ -11,9 +11,9 @@ public class InstantiateOnDestroy : MonoBehaviour
     /// </summary>
     void OnDestroy()
     {
-        foreach (var gameObject in instantiateOnDestroy)
+        foreach (var prefab in instantiateOnDestroy)
         {
-            Instantiate(gameObject, transform.position, Quaternion.identity);
+            Instantiate(prefab, transform.position, Quaternion.identity);
         }
     }
 }

@@ -37,11 +37,11 @@ public class MenuViewController : BaseViewController
         }
     }
 
-    private void OnProfileDeleted(Profile obj)
+    private void OnProfileDeleted(Profile profile)
     {
         // Deletes from storage first, because Initialise reloads the list from there.
-        ProfileLoader.DeleteProfile(obj);
-        profiles.Remove(obj);
+        ProfileLoader.DeleteProfile(profile);
+        profiles.Remove(profile);
         Initialise();
     }
 

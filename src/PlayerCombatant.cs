@@ -129,7 +129,7 @@ public class PlayerCombatant : ICombatant
         this.controls.cardListView.OnMinionSelected = this.OnMinionSwapped;
     }
 
-    private void OnMinionSwapped(int minionSwapIndex, UIMinionCardView arg2)
+    private void OnMinionSwapped(int minionSwapIndex, UIMinionCardView cardView)
     {
         this.controls.SetInteractable(false);
         // Listeners are cleared before the event is raised, so a turn given back keeps its own.

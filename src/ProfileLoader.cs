@@ -36,9 +36,9 @@ public class ProfileLoader
 		File.WriteAllText($"{ProfileLocation}/{profile.id}", JsonUtility.ToJson(profile));
 	}
 
-	public static void SaveProfiles(List<Profile> profileContainer)
+	public static void SaveProfiles(List<Profile> profiles)
 	{
-		foreach (var profile in profileContainer)
+		foreach (var profile in profiles)
 		{
 			File.WriteAllText($"{ProfileLocation}/{profile.id}", JsonUtility.ToJson(profile));
 		}

@@ -60,16 +60,16 @@ public class Spawner : MonoBehaviour
             // screen.
             if (IsPointBehindCamera(Camera.main, point))
             {
-                var minion = minionID.RandomItem();
-                Spawn(minion, point);
+                var spawnData = minionID.RandomItem();
+                Spawn(spawnData, point);
             }
         }
     }
 
-    void Spawn(MinionSpawnData id, Vector3 position)
+    void Spawn(MinionSpawnData spawnData, Vector3 position)
     {
 	    var minionService = FindObjectOfType<MinionDataService>();
-        var minion = minionService.GetMinion(id.minionID);
+        var minion = minionService.GetMinion(spawnData.minionID);
 	    var gameObject = GameObject.Instantiate(minion.prefab, position, Quaternion.identity);
 	    var view = gameObject.GetComponent<Minion>();
 	    view.SetFrom(minion);
@@ -79,7 +79,7 @@ public class Spawner : MonoBehaviour
 	    controller.spawnerOwner = this;
 	    // The int Range excludes the maximum: 3 and 6 give levels 3 to 5, and equal bounds give
 	    // that level. Levels only rise, so a higher base level is kept.
-	    var targetLevel = UnityEngine.Random.Range(id.minimumLevel, id.maximumLevel);
+	    var targetLevel = UnityEngine.Random.Range(spawnData.minimumLevel, spawnData.maximumLevel);
 	    while (view.Data.level < targetLevel)
 	    {
 		    view.Data.LevelUp();
